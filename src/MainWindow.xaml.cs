@@ -173,9 +173,7 @@ namespace WpfDemo1
   /// </summary>
   private void OnMenuItemAutomaticClick( object sender , EventArgs e )
   {
-   // This is the folder of the running executable, not the path of the executable itself.
-   string AppPath = System.IO.Path.GetDirectoryName(
-    System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName );
+   string AppPath = System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName;
 
    string AppName = System.Reflection.Assembly.GetExecutingAssembly().GetName().Name + ".exe";
    Automatic am = new Automatic();
@@ -224,8 +222,8 @@ namespace WpfDemo1
      {
       string exeName = "";
       Statis statis = null;
-     // For a shortcut, the target path is read through the Windows Script Host. exeName is filled
-     // only here, and it is what the icon steps below use.
+     // For a shortcut, the target path is read through the Windows Script Host. exeName is the
+     // program, and it is what the icon steps below use.
      if (file.EndsWith(".lnk"))
      {
       IWshRuntimeLibrary.WshShell shell =new IWshRuntimeLibrary.WshShell();
@@ -236,6 +234,7 @@ namespace WpfDemo1
      }
      else
      {
+      exeName = file;
       statis = new Statis();
       statis.ApplicationPath = file;
      }
