@@ -20,6 +20,7 @@ namespace WpfDemo1
   /// hides it.
   /// </summary>
   bool shouldClose = false;
+  System.Windows.Forms.NotifyIcon notifyIcon = new System.Windows.Forms.NotifyIcon();
 
   [System.Runtime.InteropServices.DllImport("shell32.dll")]
   private static extern int ExtractIconEx(
@@ -38,6 +39,10 @@ namespace WpfDemo1
   {
    InitializeComponent();
    this.Loaded += new RoutedEventHandler( MainWindow_Loaded );
+   notifyIcon.ContextMenu = (System.Windows.Forms.ContextMenu)this.FindResource( "NotifyMenu" );
+   notifyIcon.Icon = System.Drawing.SystemIcons.Application;
+   notifyIcon.DoubleClick += OnNotificationAreaIconDoubleClick;
+   notifyIcon.Visible = true;
 
    dic.Add( "TM" , "/Images/qq.png");
    dic.Add( "RTX" , "/Images/rtx.png");
@@ -148,6 +153,7 @@ namespace WpfDemo1
   {
    // Set before Shutdown so OnClosing lets the window close instead of hiding it.
    shouldClose = true;
+   notifyIcon.Visible = false;
    System.Windows.Application.Current.Shutdown( -1 );
   }
 
@@ -158,7 +164,7 @@ namespace WpfDemo1
    this.WindowState = WindowState.Normal;
   }
 
-  private void OnNotificationAreaIconDoubleClick( object sender , System.Windows.Input.MouseButtonEventArgs e )
+  private void OnNotificationAreaIconDoubleClick( object sender , EventArgs e )
   {
    this.Show();
   }
