@@ -29,7 +29,7 @@ namespace WpfDemo1
 
         /// <summary>
         /// Icons collected by button1 and written out by button2. currentIndex counts the filled
-        /// slots and is never reset.
+        /// slots; each click of button1 starts again at slot 0.
         /// </summary>
         public Icon[] myicon = new Icon[1000]; // 图标资源
         public int currentIndex = 0;  // 图标资源计数索引
@@ -71,6 +71,7 @@ namespace WpfDemo1
 
 			IntPtr large = (IntPtr)0;
 			IntPtr small = (IntPtr)0;
+			currentIndex = 0;
 
 			// Index -1 is used to get the icon count that bounds the loop.
 			int k = ExtractIconEx(iconSource, -1, ref large, ref small, 1);
@@ -87,9 +88,9 @@ namespace WpfDemo1
 				myicon[currentIndex] = Icon.FromHandle(large);
 				// Three icons per column, 40 pixels apart: icon 4 lands at (40, 40).
 				g.DrawIcon(myicon[currentIndex],i/3*40,i%3*40);
-				// Not reset between clicks, so another click appends after the earlier icons.
 				currentIndex++;
 			}
+			g.Dispose();
 		}
 
 		/// <summary>

@@ -248,7 +248,8 @@ namespace WpfDemo1
       IntPtr b = (IntPtr)0;
       // Index -1 is used to get the icon count that bounds the loop.
       int count = ExtractIconEx( exeName , -1 , ref a , ref b , 1 );
-      System.Drawing.Graphics g = System.Drawing.Graphics.FromHwnd(new System.Windows.Interop.WindowInteropHelper( new Window1() ).Handle);
+      Window1 window1 = new Window1();
+      System.Drawing.Graphics g = System.Drawing.Graphics.FromHwnd(new System.Windows.Interop.WindowInteropHelper( window1 ).Handle);
       
 
       // The break keeps only the first icon, so currentIndex is 0 or 1 for each file.
@@ -260,6 +261,8 @@ namespace WpfDemo1
        currentIndex++;
        break;
       }
+      g.Dispose();
+      window1.Close();
 
       string filename = exeName.Substring( exeName.LastIndexOf( @"\" ) + 1 );
 
@@ -298,13 +301,21 @@ namespace WpfDemo1
   {
   
 
-   // Starts only the selected entry; a double-click with no selection does nothing.
+   // Starts only the selected entry; a double-click with no selection does nothing. If it fails to
+   // start, a message is shown, as in OnRun.
    Statis s = listBox1.SelectedItem as Statis;
    if ( s == null )
     return;
-   Process p = new Process();
-   p.StartInfo.FileName = s.ApplicationPath;
-   p.Start();
+   try
+   {
+    Process p = new Process();
+    p.StartInfo.FileName = s.ApplicationPath;
+    p.Start();
+   }
+   catch ( Exception )
+   {
+    MessageBox.Show( "<" + s.ApplicationPath + ">程序启动失败!" );
+   }
   }
 
   /// <summary>

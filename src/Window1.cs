@@ -17,8 +17,7 @@ namespace WpfDemo1
         static extern int ExtractIconEx(string lpszFile, int niconIndex, ref IntPtr phiconLarge, ref IntPtr phiconSmall, int nIcons);
 
         /// <summary>
-        /// Holds at most 1000 icons; currentIndex keeps growing across repeated clicks of the first
-        /// button.
+        /// Holds at most 1000 icons; each click of the first button starts again at slot 0.
         /// </summary>
         public System.Drawing.Icon[] myicon = new System.Drawing.Icon[1000];
         public int currentIndex = 0;
@@ -40,6 +39,7 @@ namespace WpfDemo1
             string Filename = @"C:\Program Files\Windows Live\Messenger\msnmsgr.exe";
          
             IntPtr small = IntPtr.Zero, large = IntPtr.Zero;
+            currentIndex = 0;
 
             // Passing -1 as the index makes ExtractIconEx return the number of icons in the file
             // instead of extracting one.
@@ -58,6 +58,7 @@ namespace WpfDemo1
                 gr.DrawIcon(myicon[currentIndex], i/3*40, (i%3)*40);
                 currentIndex++;
             }
+            gr.Dispose();
             
         }
 
