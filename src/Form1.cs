@@ -69,8 +69,8 @@ namespace WpfDemo1
 		{
             String iconSource = @"C:\Program Files\Windows Live\Messenger\msnmsgr.exe";
 
-			IntPtr large = (IntPtr)0;
-			IntPtr small = (IntPtr)0;
+			IntPtr large = IntPtr.Zero;
+			IntPtr small = IntPtr.Zero;
 			currentIndex = 0;
 
 			// Index -1 is used to get the icon count that bounds the loop.

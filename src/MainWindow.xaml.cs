@@ -244,10 +244,10 @@ namespace WpfDemo1
       statis = new Statis();
       statis.ApplicationPath = file;
      }
-      IntPtr a = (IntPtr)0;
-      IntPtr b = (IntPtr)0;
+      IntPtr large = IntPtr.Zero;
+      IntPtr small = IntPtr.Zero;
       // Index -1 is used to get the icon count that bounds the loop.
-      int count = ExtractIconEx( exeName , -1 , ref a , ref b , 1 );
+      int count = ExtractIconEx( exeName , -1 , ref large , ref small , 1 );
       Window1 window1 = new Window1();
       System.Drawing.Graphics g = System.Drawing.Graphics.FromHwnd(new System.Windows.Interop.WindowInteropHelper( window1 ).Handle);
       
@@ -255,8 +255,8 @@ namespace WpfDemo1
       // The break keeps only the first icon, so currentIndex is 0 or 1 for each file.
       for ( int j = 0 ; j < count ; j++ )
       {
-       ExtractIconEx( exeName , j , ref a , ref b , 1 );
-       myicon[currentIndex] = System.Drawing.Icon.FromHandle( a );
+       ExtractIconEx( exeName , j , ref large , ref small , 1 );
+       myicon[currentIndex] = System.Drawing.Icon.FromHandle( large );
        g.DrawIcon( myicon[currentIndex] , -40 , -40 );
        currentIndex++;
        break;
