@@ -74,7 +74,7 @@ namespace WpfDemo1
 			currentIndex = 0;
 
 			// Index -1 is used to get the icon count that bounds the loop.
-			int k = ExtractIconEx(iconSource, -1, ref large, ref small, 1);
+			int count = ExtractIconEx(iconSource, -1, ref large, ref small, 1);
 
 			System.Drawing.Graphics g;
 
@@ -82,7 +82,7 @@ namespace WpfDemo1
 
 			int i;
 			
-			for(i=0; i<k; i++)
+			for(i=0; i<count; i++)
 			{
 				ExtractIconEx(iconSource, i, ref large, ref small, 1);
 				myicon[currentIndex] = Icon.FromHandle(large);

@@ -267,7 +267,7 @@ namespace WpfDemo1
       string filename = exeName.Substring( exeName.LastIndexOf( @"\" ) + 1 );
 
       string imagePath = "";
-      var str = System.IO.Path.GetDirectoryName(
+      var exeFolder = System.IO.Path.GetDirectoryName(
        System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName );
 
       for ( int i = 0 ; i < currentIndex ; i++ )
@@ -275,7 +275,7 @@ namespace WpfDemo1
        // Example: a target of C:\Apps\foo.exe gives filename "foo.exe" and the icon file <exe
        // folder>/Images/foo.ico. An existing file is kept, so programs that share a file name
        // share an icon.
-       imagePath = str + "/Images/" + filename.Remove( filename.LastIndexOf( "." ) ) + ".ico";
+       imagePath = exeFolder + "/Images/" + filename.Remove( filename.LastIndexOf( "." ) ) + ".ico";
        if ( !File.Exists( imagePath ) )
        {
         FileStream fileStream = new FileStream( imagePath , FileMode.Create , FileAccess.ReadWrite );
