@@ -129,7 +129,7 @@ namespace WpfDemo1
    for ( int i = 0 ; i < queue.Count ; i++ )
    {
     Statis statis = queue[i] as Statis;
-    sw.WriteLine( statis.ImagePath.ToString() + "," + statis.ApplicationPath.ToString() );
+    sw.WriteLine( statis.ImagePath + "," + statis.ApplicationPath );
    }
    sw.Dispose();
    sw.Close();
